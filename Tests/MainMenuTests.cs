@@ -1,0 +1,71 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MainMenuTests
+{
+	static string Sprite(string name)
+	{
+		return Play.Find(name).GetComponent<Image>().sprite.name;
+	}
+
+	[Fact]
+	public void MusicToggleSwitchesIconPrefAndMusic()
+	{
+		Assert.Contains("sound: Main Menu Music", Play.Run());
+		AudioSource music = GameObject.FindGameObjectWithTag("Music").GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+
+		Play.Then("click Music");
+		Assert.Equal("music off", Sprite("Music"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Mfx"));
+		Assert.False(music.isPlaying);
+
+		Assert.Contains("sound: Main Menu Music", Play.Then("click Music"));
+		Assert.Equal("music on", Sprite("Music"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Mfx"));
+		Assert.True(music.isPlaying);
+	}
+
+	[Fact]
+	public void SoundOffSilencesSfxUntilTurnedOn()
+	{
+		Play.Run();
+		Assert.DoesNotContain("sound:", Play.Then("click Sound", "click \"More Games\""));
+		Assert.Equal("sound off", Sprite("Sound"));
+		Assert.Contains("sound: Button", Play.Then("click Sound"));
+		Assert.Equal("sound on", Sprite("Sound"));
+	}
+
+	[Fact]
+	public void EscapeOpensExitDialogOnlyAfterThreeAndAHalfSeconds()
+	{
+		Play.Run("key Escape");
+		Assert.Null(Play.Find("Exit Dialog"));
+		Assert.Contains("quit", Play.Then("wait 3.5", "key Escape", "click Exit"));
+		Assert.False(AudioListener.pause);
+	}
+
+	[Fact]
+	public void PlayAndStoreLinks()
+	{
+		string output = Play.Run("click \"More Games\"", "click Rate", "click Play");
+		Assert.Contains("open: https://play.google.com/store/search?q=pub:Sample%20Publisher", output);
+		Assert.Contains("log: Rate from Settings Clicked", output);
+		Assert.Contains("open: market://details?id=com.example.girls.cooking.happy.kids.meal", output);
+		Assert.EndsWith("scene: SelectionScene\n", output.Replace("\r", ""));
+	}
+
+	[Fact]
+	public void ReturnFromGameShowsRateDialogOnce()
+	{
+		Play.Run("click Play", "click Home", "wait 0.2");
+		Assert.True(Play.Find("Rate Dialog").activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("isFromGamePlay"));
+
+		Play.Then("click \"Rate Dialog/No\"", "click Play");
+		Application.LoadLevel("MainMenuScene");
+		Play.Then("wait 0.2");
+		Assert.Null(Play.Find("Rate Dialog"));
+	}
+}
