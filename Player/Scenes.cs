@@ -18,6 +18,11 @@ public static class Scenes
 
 		SceneManager.Register("MainMenuScene", MainMenu);
 		SceneManager.Register("SelectionScene", Selection);
+		SceneManager.Register("MinceMakingScene", MinceMaking);
+		SceneManager.Register("MinceMixingScene", MinceMixing);
+		SceneManager.Register("PattyMakingScene", PattyMaking);
+		SceneManager.Register("PattyFryScene", PattyFry);
+		SceneManager.Register("BurgerDecorationScene", BurgerDecoration);
 	}
 
 	static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -65,6 +70,55 @@ public static class Scenes
 		T script = Obj("SceneManager").AddComponent<T>();
 		canvas = Obj("Canvas");
 		return script;
+	}
+
+	// A draggable item, with the names of the objects it reports touching.
+	static Item Drag(string name, GameObject parent, bool canDrag, params string[] targets)
+	{
+		Item item = Img(name, parent).gameObject.AddComponent<Item>();
+		item.canDrag = canDrag;
+		item.itemsToInteractWith.AddRange(targets);
+		return item;
+	}
+
+	// What an item can touch: an object with a collider.
+	static GameObject Target(string name, GameObject parent, bool active = true)
+	{
+		GameObject g = Img(name, parent, null, active).gameObject;
+		g.AddComponent<Collider2D>();
+		return g;
+	}
+
+	static void Hook(GameObject g, Action down = null, Action up = null, Action drag = null)
+	{
+		Program.hooks[g] = new Program.Hook { down = down, up = up, drag = drag };
+	}
+
+	static Help Help(GameObject canvas)
+	{
+		Help help = Obj("Help", canvas).AddComponent<Help>();
+		Img("Hand", help.gameObject);
+		return help;
+	}
+
+	static SettingsButton Settings(GameObject canvas)
+	{
+		SettingsButton settings = Obj("Settings Button", canvas).AddComponent<SettingsButton>();
+		settings.nextButton = Btn("Next", settings.gameObject, settings.NextClicked, false).gameObject;
+		return settings;
+	}
+
+	static GameObject ProgressBar(GameObject canvas, out GameObject filler)
+	{
+		GameObject bar = Obj("Progress Bar", canvas, false);
+		filler = Img("Filler", bar).gameObject;
+		filler.transform.localPosition = new Vector3(-300, 0, 0);
+		return bar;
+	}
+
+	static Color Clear()
+	{
+		return new Color(1, 1, 1, 0);
 	}
 
 	static DialogsScript Dialogs(GameObject canvas)
@@ -142,5 +196,222 @@ public static class Scenes
 		Btn("FB Like", f.menu, f.FBLikeClicked);
 		Btn("Camera", f.menu, f.CameraClicked);
 		Btn("Rate", f.menu, f.RateClicked);
+	}
+
+	static void MinceMaking()
+	{
+		MinceMakingScene s = Scene<MinceMakingScene>(out GameObject canvas);
+		Target("Table", canvas);
+		s.manualMachine = Machine("Manual Machine", s, canvas);
+		s.automaticMachine = Machine("Automatic Machine", s, canvas);
+		s.manualMachineShelf = Drag("Manual Machine", canvas, true, "Table").transform;
+		s.automaticMachineShelf = Drag("Automatic Machine", canvas, true, "Table").transform;
+		s.plate = Obj("Plate", canvas).transform;
+		for (int i = 1; i <= 3; i++)
+		{
+			Drag("Meat", Obj("Holder " + i, s.plate.gameObject), false, "Jug Front");
+		}
+		s.progressBar = ProgressBar(canvas, out GameObject filler);
+		s.progressBarFiller = (RectTransform)filler.transform;
+		s.help = Help(canvas);
+		s.settingsButton = Settings(canvas);
+		s.itemPickSound = new AudioClip("Item Pick");
+		s.itemDropSound = new AudioClip("Item Drop");
+		s.machinePlaceOnTableSound = new AudioClip("Machine Place");
+		s.lidPlaceOnTableSound = new AudioClip("Lid On Table");
+		s.lidPlaceSound = new AudioClip("Lid Place");
+		s.meatPlaceSound = new AudioClip("Meat Place");
+		s.switchSound = new AudioClip("Switch");
+		s.blenderSound = new AudioClip("Blender");
+	}
+
+	// The machine on the table, hidden until one from the shelves is put there.
+	static GameObject Machine(string name, MinceMakingScene s, GameObject canvas)
+	{
+		GameObject machine = Obj(name, canvas, false);
+		Img("Shadow", machine);
+		GameObject meat = Obj("Meat", machine);
+		for (int i = 1; i <= 3; i++)
+		{
+			Img("Piece " + i, meat, "meat", false);
+		}
+		GameObject lidOnJug = Img("Lid on Jug", machine).gameObject;
+		lidOnJug.AddComponent<Button>().onClick.AddListener(() => s.LidClicked(lidOnJug));
+		GameObject lidOnTable = Img("Lid on Table", machine, null, false).gameObject;
+		Button lidButton = lidOnTable.AddComponent<Button>();
+		lidButton.enabled = false;
+		lidButton.onClick.AddListener(() => s.LidClicked(lidOnTable));
+		Target("Jug Front", machine);
+		GameObject items = Obj("Items In Jug", machine);
+		Img("Blending Mince", items).color = Clear();
+		Img("Mince", items, null, false);
+		if (name == "Manual Machine")
+		{
+			Img("Help", machine, null, false);
+			s.handle = Img("Handle", machine).transform;
+			Hook(s.handle.gameObject, drag: s.MakeMince);
+		}
+		else
+		{
+			Image image = Img("Button", machine, "button off");
+			Button button = image.gameObject.AddComponent<Button>();
+			button.enabled = false;
+			button.onClick.AddListener(() => s.MachineOnButtonClicked(image));
+		}
+		return machine;
+	}
+
+	static void MinceMixing()
+	{
+		MinceMixingScene s = Scene<MinceMixingScene>(out GameObject canvas);
+		GameObject bowl = Target("Bowl", canvas);
+		s.mince = Img("Mince", bowl).gameObject;
+		s.minceWithSpices = Img("Mince With Spices", bowl);
+		foreach (string name in new[] { "Onion", "Garlic", "Salt", "Pepper", "Soya Sauce" })
+		{
+			s.inBowlIgredients.Add(Img(name + " In Bowl", bowl, null, false).gameObject);
+		}
+		foreach (string name in new[] { "Onion", "Garlic", "Salt", "Pepper", "Soya sauce", "Spoon" })
+		{
+			Item item = Drag(name, canvas, name == "Onion", "Bowl");
+			Obj("Particles", item.gameObject).AddComponent<ParticleSystem>();
+			s.ingredients.Add(item.gameObject);
+		}
+		Item spoon = s.ingredients[5].GetComponent<Item>();
+		spoon.holdSprite = Art("spoon hold");
+		s.spoonImage = spoon.GetComponent<Image>();
+		s.spoonInBowl = Art("spoon in bowl");
+		Hook(spoon.gameObject, drag: s.IsMixing);
+		s.progressBar = ProgressBar(canvas, out GameObject filler);
+		s.progressBarFiller = (RectTransform)filler.transform;
+		s.help = Help(canvas);
+		s.settingsButton = Settings(canvas);
+		s.itemPickSound = new AudioClip("Item Pick");
+		s.itemDropSound = new AudioClip("Item Drop");
+		s.onionGarlicSound = new AudioClip("Onion Garlic");
+		s.saltPepperSound = new AudioClip("Salt Pepper");
+		s.sauceSound = new AudioClip("Sauce");
+		s.mixingSound = new AudioClip("Mixing");
+	}
+
+	static void PattyMaking()
+	{
+		PattyMakingScene s = Scene<PattyMakingScene>(out GameObject canvas);
+		s.bowl = Target("Bowl", canvas);
+		s.mince = Img("Mince", s.bowl).transform;
+		s.choppingBoard = Target("Chopping Board", canvas);
+		s.meatBall = Img("Meat Ball", s.choppingBoard, null, false).gameObject;
+		s.meatBall.transform.localScale = new Vector3(0.93f, 0.93f, 1);
+		s.meatBall.AddComponent<Button>().onClick.AddListener(s.MeatballSqueezed);
+		s.patty = Drag("Patty", s.choppingBoard, true, "Plate").gameObject;
+		s.patty.SetActive(false);
+		s.plate = Target("Plate", canvas).transform;
+		for (int i = 1; i <= 3; i++)
+		{
+			Img("Patty " + i, s.plate.gameObject, "patty", false);
+		}
+		s.spoon = Drag("Spoon", canvas, true, "Bowl", "Chopping Board");
+		s.meatBallSpoon = Img("Meat Ball Spoon", s.spoon.gameObject, null, false).gameObject;
+		s.help = Help(canvas);
+		s.settingsButton = Settings(canvas);
+		s.itemPickSound = new AudioClip("Item Pick");
+		s.itemDropSound = new AudioClip("Item Drop");
+		s.meatballSound = new AudioClip("Meatball");
+		s.pattyTapSound = new AudioClip("Patty Tap");
+	}
+
+	static void PattyFry()
+	{
+		PattyFryScene s = Scene<PattyFryScene>(out GameObject canvas);
+		s.stove = Obj("Stove", canvas).transform;
+		Img("Light", s.stove.gameObject, null, false);
+		Img("Flame", s.stove.gameObject).color = Clear();
+		Image power = Img("Power Button", canvas);
+		power.gameObject.AddComponent<Button>().onClick.AddListener(() => s.PowerButtonClicked(power.GetComponent<Button>()));
+		s.pan = Target("Pan", canvas).transform;
+		Image oil = Img("Oil", s.pan.gameObject);
+		oil.color = Clear();
+		oil.transform.localScale = Vector3.zero;
+		s.panPattyPrefab = Target("Patty In Pan", s.pan.gameObject, false);
+		s.panPattyPrefab.AddComponent<Item>().itemsToInteractWith.Add("Fried Patties Plate");
+		s.panPattyPrefab.GetComponent<Item>().canDrag = false;
+		foreach (string side in new[] { "Front", "Back" })
+		{
+			Img("Uncooked", Img(side, s.panPattyPrefab).gameObject).color = Clear();
+		}
+		s.rawPattiesPlate = Obj("Raw Patties Plate", canvas).transform;
+		for (int i = 0; i < 3; i++)
+		{
+			Drag("Patty", s.rawPattiesPlate.gameObject, false, "Pan");
+		}
+		s.friedPattiesPlate = Target("Fried Patties Plate", canvas).transform;
+		for (int i = 1; i <= 3; i++)
+		{
+			Img("Patty " + i, s.friedPattiesPlate.gameObject, "fried patty", false);
+		}
+		s.oil = Drag("Oil", canvas, false, "Pan");
+		Obj("Particles", s.oil.gameObject).AddComponent<ParticleSystem>();
+		s.spatula = Drag("Spatula", canvas, false, "Patty In Pan");
+		s.progressBar = ProgressBar(canvas, out s.progressBarFiller);
+		s.help = Help(canvas);
+		s.settingsButton = Settings(canvas);
+		s.itemPickSound = new AudioClip("Item Pick");
+		s.itemDropSound = new AudioClip("Item Drop");
+		s.switchSound = new AudioClip("Switch");
+		s.stoveSound = new AudioClip("Stove");
+		s.oilSound = new AudioClip("Oil");
+		s.pattyPutSound = new AudioClip("Patty Put");
+		s.frySound = new AudioClip("Fry");
+	}
+
+	static void BurgerDecoration()
+	{
+		BurgerDecorationScene s = Scene<BurgerDecorationScene>(out GameObject canvas);
+		s.burger = Obj("Burger", canvas).transform;
+		GameObject burger = s.burger.gameObject;
+		Img("Plate", burger);
+		Image bunBottom = Img("Bun Bottom", burger, "1");
+		for (int i = 1; i <= 3; i++)
+		{
+			Img("Patty " + i, burger, "patty");
+		}
+		Image cheese = Img("Cheese", burger, null, false);
+		s.bunTop = Img("Bun Top", burger, "1 Top");
+		s.bunTop.transform.localPosition = new Vector3(0, 104, 0);
+		s.patty = Img("Patty", canvas, null, false).gameObject;
+		((RectTransform)s.patty.transform).sizeDelta = new Vector2(200, 60);
+		s.buttonsBlocker = Obj("Buttons Blocker", canvas, false);
+
+		Transform grid = Obj("Sub Items Grid", canvas).transform;
+		GameObject element = Img("Grid Element", canvas, null, false).gameObject;
+		element.AddComponent<Button>();
+		s.bunsItem = Decoration("Buns", 0, 3, true, bunBottom.gameObject, grid, element, canvas);
+		s.bunsItem.showOnStart = true;
+		Decoration("Cheese", 2, 3, false, cheese.gameObject, grid, element, canvas).additionalEvent.AddListener(() => s.SetPosition(20));
+		Btn("Add Patty", canvas, s.AddPattyClicked);
+		Btn("Undo", canvas, s.UndoClicked);
+		Btn("Done", canvas, s.DoneClicked);
+		s.settingsButton = Settings(canvas);
+		s.pattySound = new AudioClip("Patty");
+		s.undoSound = new AudioClip("Undo");
+	}
+
+	// A burger part's button; its sub-items' images load from GameImages/BurgerDecorationScene/NAME.
+	static DecorationItem Decoration(string name, int code, int count, bool replaceable, GameObject respectiveItem, Transform grid, GameObject element, GameObject canvas)
+	{
+		DecorationItem d = Btn(name, canvas, () => { }).gameObject.AddComponent<DecorationItem>();
+		d.itemName = name;
+		d.itemCode = code;
+		d.subItemsCount = count;
+		d.isReplaceable = replaceable;
+		d.resourcesPath = "GameImages/BurgerDecorationScene/";
+		d.folderName = name;
+		d.subItemsGrid = grid;
+		d.gridElement = element;
+		d.respectiveItem = respectiveItem;
+		d.itemSound = new AudioClip("Item");
+		d.subItemSound = new AudioClip("Sub Item");
+		d.undoSound = new AudioClip("Undo");
+		return d;
 	}
 }

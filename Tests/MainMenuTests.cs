@@ -53,7 +53,7 @@ public class MainMenuTests
 		Assert.Contains("open: https://play.google.com/store/search?q=pub:Sample%20Publisher", output);
 		Assert.Contains("log: Rate from Settings Clicked", output);
 		Assert.Contains("open: market://details?id=com.example.girls.cooking.happy.kids.meal", output);
-		Assert.EndsWith("scene: SelectionScene\n", output.Replace("\r", ""));
+		Assert.EndsWith("scene: SelectionScene\n", output);
 	}
 
 	[Fact]

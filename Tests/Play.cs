@@ -1,30 +1,38 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-// Runs the Player in this process: it starts at MainMenuScene, takes the commands and gives back what it printed.
+// Runs the Player in this process: it starts at MainMenuScene, takes the commands and gives back what
+// it printed, which must hold no error.
 static class Play
 {
 	public static string Run(params string[] commands)
 	{
-		return Then(commands, true);
+		return Capture(() => Program.Start(), commands);
+	}
+
+	// Starts, then loads that scene straight away.
+	public static string At(string scene, params string[] commands)
+	{
+		return Capture(() => { Program.Start(); SceneManager.Load(scene); }, commands);
 	}
 
 	public static string Then(params string[] commands)
 	{
-		return Then(commands, false);
+		return Capture(() => { }, commands);
 	}
 
-	static string Then(string[] commands, bool start)
+	static string Capture(Action start, string[] commands)
 	{
 		StringWriter output = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(output);
 		try
 		{
-			if (start) Program.Start();
+			start();
 			Array.ForEach(commands, Program.Execute);
 		}
 		finally
@@ -32,7 +40,7 @@ static class Play
 			Console.SetOut(console);
 		}
 		Xunit.Assert.DoesNotContain("error:", output.ToString());
-		return output.ToString();
+		return output.ToString().Replace("\r", "");
 	}
 
 	public static GameObject Find(string name)

@@ -40,6 +40,8 @@ namespace UnityEngine
 		{
 			GameObject go = target as GameObject ?? ((Component)target).gameObject;
 			go.kept = true;
+			// Kept objects stand apart from the loaded scene, before it in hierarchy order.
+			go.transform.SetSiblingIndex(0);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
@@ -230,16 +232,14 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> AllActive { get { return All(Engine.roots.ToList()); } }
 
-		// Active objects by name, or by a path whose first part is any active object's name.
+		// An active object by name, or by a path whose first part is any active object's name; of several,
+		// the last in hierarchy order, the one drawn on top.
 		public static GameObject Find(string name)
 		{
 			string[] parts = name.Split(new[] { '/' }, 2);
-			foreach (GameObject g in AllActive.Where(g => g.name == parts[0]))
-			{
-				Transform t = parts.Length == 1 ? g.transform : g.transform.Find(parts[1]);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
-			return null;
+			return AllActive.Where(g => g.name == parts[0])
+				.Select(g => parts.Length == 1 ? g.transform : g.transform.Find(parts[1]))
+				.LastOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
