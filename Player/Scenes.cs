@@ -23,6 +23,9 @@ public static class Scenes
 		SceneManager.Register("PattyMakingScene", PattyMaking);
 		SceneManager.Register("PattyFryScene", PattyFry);
 		SceneManager.Register("BurgerDecorationScene", BurgerDecoration);
+		SceneManager.Register("FriesCuttingScene", FriesCutting);
+		SceneManager.Register("FriesFryScene", FriesFry);
+		SceneManager.Register("FriesDecorationScene", FriesDecoration);
 	}
 
 	static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -396,16 +399,16 @@ public static class Scenes
 		s.undoSound = new AudioClip("Undo");
 	}
 
-	// A burger part's button; its sub-items' images load from GameImages/BurgerDecorationScene/NAME.
-	static DecorationItem Decoration(string name, int code, int count, bool replaceable, GameObject respectiveItem, Transform grid, GameObject element, GameObject canvas)
+	// A part's button; its sub-items' images load from GameImages/SCENE/FOLDER.
+	static DecorationItem Decoration(string name, int code, int count, bool replaceable, GameObject respectiveItem, Transform grid, GameObject element, GameObject canvas, string scene = "BurgerDecorationScene", string folder = null)
 	{
 		DecorationItem d = Btn(name, canvas, () => { }).gameObject.AddComponent<DecorationItem>();
 		d.itemName = name;
 		d.itemCode = code;
 		d.subItemsCount = count;
 		d.isReplaceable = replaceable;
-		d.resourcesPath = "GameImages/BurgerDecorationScene/";
-		d.folderName = name;
+		d.resourcesPath = "GameImages/" + scene + "/";
+		d.folderName = folder ?? name;
 		d.subItemsGrid = grid;
 		d.gridElement = element;
 		d.respectiveItem = respectiveItem;
@@ -413,5 +416,91 @@ public static class Scenes
 		d.subItemSound = new AudioClip("Sub Item");
 		d.undoSound = new AudioClip("Undo");
 		return d;
+	}
+
+	static void FriesCutting()
+	{
+		FriesCuttingScene s = Scene<FriesCuttingScene>(out GameObject canvas);
+		s.choppingBoard = Target("Chopping Board", canvas);
+		for (int i = 1; i <= 3; i++)
+		{
+			s.potatoes.Add(Drag("Potato " + i, canvas, true, "Chopping Board"));
+		}
+		s.potatoOnBoardPrefab = Cuttable("Potato On Board", 5, 4, s.choppingBoard);
+		s.potatoOnBoardPrefab.transform.localScale = Vector3.zero;
+		s.slicedPotato = Obj("Sliced Potato", canvas).transform;
+		for (int i = 1; i <= 5; i++)
+		{
+			Img("Slice " + i, s.slicedPotato.gameObject, "slice", false);
+		}
+		s.cuttedPotatoPrefab = Cuttable("Cutted Potato", 3, 2, s.choppingBoard);
+		s.friesPrefab = Obj("Fries", s.choppingBoard, false);
+		for (int i = 1; i <= 3; i++)
+		{
+			Img("Strip " + i, s.friesPrefab, "strip", false);
+		}
+		s.knife = Drag("Knife", canvas, false, "Line 1", "Line 2", "Line 3", "Line 4");
+		s.help = Help(canvas);
+		s.settingsButton = Settings(canvas);
+		s.itemPickSound = new AudioClip("Item Pick");
+		s.itemDropSound = new AudioClip("Item Drop");
+		s.cutSound = new AudioClip("Cut");
+	}
+
+	// A hidden template of a potato in parts with the dotted lines to cut them, each line hidden until shown.
+	static GameObject Cuttable(string name, int parts, int lines, GameObject parent)
+	{
+		GameObject template = Obj(name, parent, false);
+		GameObject potato = Obj("Potato", template);
+		for (int i = 1; i <= parts; i++)
+		{
+			Img("Part " + i, potato, "potato");
+		}
+		GameObject dotted = Obj("Dotted Lines", template);
+		for (int i = 1; i <= lines; i++)
+		{
+			Target("Line " + i, dotted).transform.localScale = new Vector3(1, 0, 1);
+		}
+		return template;
+	}
+
+	static void FriesFry()
+	{
+		FriesFryScene s = Scene<FriesFryScene>(out GameObject canvas);
+		s.machine = Target("Machine", canvas);
+		s.friesInMachine = Obj("Fries In Machine", s.machine, false);
+		for (int i = 1; i <= 3; i++)
+		{
+			Img("Cooked", Img("Basket " + i, s.friesInMachine).gameObject).color = Clear();
+		}
+		s.machineLights = (RectTransform)Img("Machine Lights", s.machine, "light 1").transform;
+		s.machineLightsSprites = new[] { Art("light 1"), Art("light 2"), Art("light 3") };
+		s.oilBubbles = Obj("Oil Bubbles", s.machine).transform;
+		for (int i = 1; i <= 3; i++)
+		{
+			Img("Bubble " + i, s.oilBubbles.gameObject, "bubble", false).gameObject.AddComponent<Animator>();
+		}
+		s.powerButton = Img("Power Button", canvas).gameObject.AddComponent<Button>();
+		s.fries = Drag("Fries", canvas, false, "Machine").gameObject;
+		s.help = Help(canvas);
+		s.settingsButton = Settings(canvas);
+		s.switchSound = new AudioClip("Switch");
+		s.stoveSound = new AudioClip("Stove");
+		s.frySound = new AudioClip("Fry");
+	}
+
+	static void FriesDecoration()
+	{
+		FriesDecorationScene s = Scene<FriesDecorationScene>(out GameObject canvas);
+		s.fries = Obj("Fries", canvas);
+		s.boxBack = Img("Box Back", s.fries, "1 back");
+		Img("Strips", s.fries);
+		Image boxFront = Img("Box Front", s.fries, "1");
+		Transform grid = Obj("Sub Items Grid", canvas).transform;
+		GameObject element = Img("Grid Element", canvas, null, false).gameObject;
+		element.AddComponent<Button>();
+		s.boxItem = Decoration("Box", 0, 3, true, boxFront.gameObject, grid, element, canvas, "FriesDecorationScene", "FriesBox");
+		s.boxItem.showOnStart = true;
+		s.settingsButton = Settings(canvas);
 	}
 }

@@ -292,8 +292,7 @@ public class FriesCuttingScene : MonoBehaviour
             LeanTween.moveLocal(fries.gameObject, new Vector3(-142, 203f, 0f), 0.7f).setDelay(0.2f).setOnComplete(() =>
             {
                 LeanTween.delayedCall(0.25f, knife.Reset);
-                // The scene name is passed exactly as written here.
-                settingsButton.ShowNextButton("FiresFryScene", true);
+                settingsButton.ShowNextButton("FriesFryScene", true);
                 foreach (Item i in potatoes)
                     i.EnableDrag(true);
             });
