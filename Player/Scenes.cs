@@ -26,6 +26,7 @@ public static class Scenes
 		SceneManager.Register("FriesCuttingScene", FriesCutting);
 		SceneManager.Register("FriesFryScene", FriesFry);
 		SceneManager.Register("FriesDecorationScene", FriesDecoration);
+		SceneManager.Register("DrinkScene", Drink);
 	}
 
 	static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -108,6 +109,11 @@ public static class Scenes
 	{
 		SettingsButton settings = Obj("Settings Button", canvas).AddComponent<SettingsButton>();
 		settings.nextButton = Btn("Next", settings.gameObject, settings.NextClicked, false).gameObject;
+		// The in-game dialogs, opened by buttons of their own.
+		DialogsScript dialogs = Dialogs(canvas);
+		Btn("Show Main Menu Dialog", canvas, dialogs.ShowMainMenuDialog);
+		Btn("Show Restart Dialog", canvas, dialogs.ShowRestartDialog);
+		Btn("Pause", canvas, dialogs.Pause);
 		return settings;
 	}
 
@@ -502,5 +508,54 @@ public static class Scenes
 		s.boxItem = Decoration("Box", 0, 3, true, boxFront.gameObject, grid, element, canvas, "FriesDecorationScene", "FriesBox");
 		s.boxItem.showOnStart = true;
 		s.settingsButton = Settings(canvas);
+	}
+
+	static void Drink()
+	{
+		DrinkScene s = Scene<DrinkScene>(out GameObject canvas);
+		s.machine = Obj("Machine", canvas).transform;
+		GameObject machine = s.machine.gameObject;
+		Img("Machine Back", machine);
+		s.scroll = Obj("Scroll", machine).AddComponent<UnityEngine.UI.Extensions.HorizontalScrollSnap>();
+		foreach (string name in new[] { "Cola", "Orange", "Lemon" })
+		{
+			GameObject flavor = Img(name, s.scroll.gameObject).gameObject;
+			Img("Stream", flavor).transform.localScale = new Vector3(1, 0, 1);
+			Img("Handle", flavor);
+			Hook(flavor, () => s.PourDrink(flavor), s.StopPouring);
+		}
+		Img("Machine Front", machine);
+		s.glass = Obj("Glass", machine);
+		Img("Back", s.glass, "1 back");
+		GameObject front = Obj("Front", s.glass);
+		Img("Front", front, "1 front");
+		Img("Straw", front, "0");
+		Img("Glass Drink", Obj("Drink", front)).transform.localPosition = new Vector3(0, -173, 0);
+		Img("Lid", front, null, false);
+
+		GameObject bars = Obj("Bars", canvas);
+		s.glassesBar = Bar("Glasses Bar", "Glass ", s.GlassThumbClicked, bars);
+		s.strawsBar = Bar("Straws Bar", "Straw ", s.StrawThumbClicked, bars);
+		Btn("Glasses", canvas, s.GlassesClicked);
+		s.straws = Btn("Straws", canvas, s.StrawsClicked, false).gameObject;
+		s.settingsButton = Settings(canvas);
+		s.machineSound = new AudioClip("Machine");
+		s.itemSound = new AudioClip("Item");
+		s.glassLidSound = new AudioClip("Glass Lid");
+		s.barComingSound = new AudioClip("Bar Coming");
+		s.barGoingSound = new AudioClip("Bar Going");
+	}
+
+	// A bar of thumbs below the screen, each calling back with its number.
+	static GameObject Bar(string name, string thumb, Action<int> clicked, GameObject parent)
+	{
+		GameObject bar = Obj(name, parent);
+		bar.transform.localPosition = new Vector3(0, -6, 0);
+		for (int i = 1; i <= 3; i++)
+		{
+			int num = i;
+			Btn(thumb + i, bar, () => clicked(num));
+		}
+		return bar;
 	}
 }

@@ -11,21 +11,22 @@ static class Play
 {
 	public static string Run(params string[] commands)
 	{
-		return Capture(() => Program.Start(), commands);
+		return Do(() => Program.Start(), commands);
 	}
 
 	// Starts, then loads that scene straight away.
 	public static string At(string scene, params string[] commands)
 	{
-		return Capture(() => { Program.Start(); SceneManager.Load(scene); }, commands);
+		return Do(() => { Program.Start(); SceneManager.Load(scene); }, commands);
 	}
 
 	public static string Then(params string[] commands)
 	{
-		return Capture(() => { }, commands);
+		return Do(() => { }, commands);
 	}
 
-	static string Capture(Action start, string[] commands)
+	// What the action and then the commands print.
+	public static string Do(Action start, params string[] commands)
 	{
 		StringWriter output = new StringWriter();
 		TextWriter console = Console.Out;

@@ -18,6 +18,7 @@ public class MoreGamesScript : MonoBehaviour
 	{
 		scrollRectPos = scroll.anchoredPosition;
 		sfx = GameObject.Find("Sfx").GetComponent<Sfx>();
+		InvokeRepeating("ChangeButtonIcon", 1f, 1f);
 	}
 
 	public void MoreGamesClicked ()
