@@ -68,7 +68,7 @@ namespace UnityEngine
 			}
 			foreach (Invoke i in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
 			{
-				if (i.rate < 0) invokes.Remove(i); else i.at += i.rate;
+				if (i.rate < 0 || !Object.Alive(i.owner)) invokes.Remove(i); else i.at += i.rate;
 				if (Object.Alive(i.owner)) Guard(() => Call(i.owner, i.method));
 			}
 			foreach (Coroutine c in coroutines.Where(c => !c.endOfFrame && c.frame < frame && c.resumeAt <= Time.time).ToList())
