@@ -33,7 +33,7 @@ public class FriesTests
 		Assert.Null(Play.Find("Line 1"));
 		Assert.True(Play.Find("Sliced Potato/Slice 1").activeSelf);
 		Play.Then(Slices.Skip(7).ToArray());
-		Assert.Equal(0, Play.Find("Sliced Potato").GetComponentsInChildren<Image>().Length);
+		Assert.Empty(Play.Find("Sliced Potato").GetComponentsInChildren<Image>());
 		Assert.NotNull(Play.Find("Cutted Potato(Clone)/Dotted Lines/Line 1"));
 		Play.Then(Cut("Line 1", "1.5"));
 		Assert.True(Play.Find("Fries(Clone)/Strip 1").activeSelf);

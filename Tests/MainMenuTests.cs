@@ -68,4 +68,12 @@ public class MainMenuTests
 		Play.Then("wait 0.2");
 		Assert.Null(Play.Find("Rate Dialog"));
 	}
+
+	[Fact]
+	public void SelectionButtonsOpenEachLine()
+	{
+		Assert.EndsWith("scene: MinceMakingScene\n", Play.Run("click Play", "click Burger"));
+		Assert.EndsWith("scene: FriesCuttingScene\n", Play.Run("click Play", "click Fries"));
+		Assert.EndsWith("scene: DrinkScene\n", Play.Run("click Play", "click Drink"));
+	}
 }
