@@ -23,11 +23,6 @@ public class BurgerTests
 	static readonly string[] FryPatty = Steps(Put("Oil", "Pan"), new[] { "wait 8" }, Put("Patty", "Pan"), new[] { "wait 6.5" },
 		Put("Spatula", "\"Patty In Pan\""), new[] { "wait 7" }, Put("\"Patty In Pan\"", "\"Fried Patties Plate\""));
 
-	static string Sprite(string name)
-	{
-		return Play.Find(name).GetComponent<Image>().sprite.name;
-	}
-
 	[Fact]
 	public void ManualMachineGrindsMinceByTurningTheHandle()
 	{
@@ -44,7 +39,7 @@ public class BurgerTests
 	public void AutomaticMachineGrindsMinceFromItsButton()
 	{
 		Assert.Contains("sound: Blender", Play.At("MinceMakingScene", Steps(Put("\"Automatic Machine\"", "Table"), MeatIn, new[] { "click Button" })));
-		Assert.Equal("button on", Sprite("Button"));
+		Assert.Equal("button on", Play.Sprite("Button"));
 		string output = Play.Then("wait 10", "click Next");
 		Assert.EndsWith("scene: MinceMixingScene\n", output);
 	}
@@ -56,7 +51,7 @@ public class BurgerTests
 			Put("Pepper", "Bowl"), new[] { "wait 2" }, Put("\"Soya sauce\"", "Bowl"), new[] { "wait 6" }));
 		Assert.True(Play.Find("Progress Bar").activeSelf);
 		Play.Then("down Spoon", "enter Bowl", "drag 310", "up", "wait 1");
-		Assert.Equal("6", Sprite("Mince With Spices"));
+		Assert.Equal("6", Play.Sprite("Mince With Spices"));
 		Assert.Null(Play.Find("Mince"));
 		Assert.EndsWith("scene: PattyMakingScene\n", Play.Then("click Next"));
 	}
@@ -83,7 +78,7 @@ public class BurgerTests
 	public void DecoratedBurgerReachesTheSelectionScene()
 	{
 		Play.At("BurgerDecorationScene", "click 2", "click Cheese", "click 3", "click \"Add Patty\"", "click Undo");
-		Assert.Equal("2 Top", Sprite("Bun Top"));
+		Assert.Equal("2 Top", Play.Sprite("Bun Top"));
 		Assert.Contains("scene: SelectionScene", Play.Then("click Done", "wait 0.1"));
 		Transform burger = Play.Find("Burger Slot/Final Burger").transform;
 		Assert.Equal(8, burger.childCount);

@@ -13,7 +13,7 @@ public class DrinkTests
 	public void GlassIsFilledLiddedAndStrawedThenKept()
 	{
 		Assert.Contains("sound: Machine", Play.At("DrinkScene", "wait 1.1", "click \"Glass 2\"", "down Cola", "wait 1", "up"));
-		Assert.Equal("2 front", Play.Find("Front/Front").GetComponent<Image>().sprite.name);
+		Assert.Equal("2 front", Play.Sprite("Front/Front"));
 		float level = DrinkLevel();
 		Assert.True(level > -173 && level < 160);
 		Play.Then("wait 1");
@@ -22,7 +22,7 @@ public class DrinkTests
 		Assert.Equal(160, DrinkLevel());
 		Assert.True(Play.Find("Lid").activeSelf);
 		Play.Then("wait 1", "click \"Straw 2\"", "wait 0.5");
-		Assert.Equal("2", Play.Find("Straw").GetComponent<Image>().sprite.name);
+		Assert.Equal("2", Play.Sprite("Straw"));
 		Assert.Contains("scene: SelectionScene", Play.Then("click Next", "wait 0.1"));
 		Assert.NotNull(Play.Find("Drink Slot/Final Drink"));
 	}
@@ -32,9 +32,9 @@ public class DrinkTests
 	{
 		Play.At("DrinkScene", "wait 1.1", "down Cola", "wait 1", "up");
 		Assert.DoesNotContain("sound: Machine", Play.Then("down Orange", "wait 1", "up"));
-		Assert.Equal("cola", Play.Find("Glass Drink").GetComponent<Image>().sprite.name);
+		Assert.Equal("cola", Play.Sprite("Glass Drink"));
 		Play.Then("swipe Scroll 1", "down Orange", "up");
-		Assert.Equal("orange", Play.Find("Glass Drink").GetComponent<Image>().sprite.name);
+		Assert.Equal("orange", Play.Sprite("Glass Drink"));
 		Assert.True(DrinkLevel() < -160);
 	}
 

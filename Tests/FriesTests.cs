@@ -50,7 +50,7 @@ public class FriesTests
 		Assert.True(Play.Find("Fries In Machine").activeSelf);
 		Assert.DoesNotContain("sound: Switch", Play.Then("click \"Power Button\""));
 		Play.Then("wait 6", "click \"Power Button\"", "wait 0.5");
-		Assert.Equal("light 1", Play.Find("Machine Lights").GetComponent<Image>().sprite.name);
+		Assert.Equal("light 1", Play.Sprite("Machine Lights"));
 		Assert.EndsWith("scene: FriesDecorationScene\n", Play.Then("click Next"));
 	}
 
@@ -58,7 +58,7 @@ public class FriesTests
 	public void BoxedFriesReachTheSelectionScene()
 	{
 		Play.At("FriesDecorationScene", "click 2");
-		Assert.Equal("2 back", Play.Find("Box Back").GetComponent<Image>().sprite.name);
+		Assert.Equal("2 back", Play.Sprite("Box Back"));
 		Assert.Contains("scene: SelectionScene", Play.Then("click Next", "wait 0.1"));
 		Transform fries = Play.Find("Fries Slot/Final Fries").transform;
 		Assert.Equal("2", fries.Find("Box Front").GetComponent<Image>().sprite.name);

@@ -4,11 +4,6 @@ using Xunit;
 
 public class MainMenuTests
 {
-	static string Sprite(string name)
-	{
-		return Play.Find(name).GetComponent<Image>().sprite.name;
-	}
-
 	[Fact]
 	public void MusicToggleSwitchesIconPrefAndMusic()
 	{
@@ -17,12 +12,12 @@ public class MainMenuTests
 		Assert.True(music.isPlaying);
 
 		Play.Then("click Music");
-		Assert.Equal("music off", Sprite("Music"));
+		Assert.Equal("music off", Play.Sprite("Music"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Mfx"));
 		Assert.False(music.isPlaying);
 
 		Assert.Contains("sound: Main Menu Music", Play.Then("click Music"));
-		Assert.Equal("music on", Sprite("Music"));
+		Assert.Equal("music on", Play.Sprite("Music"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Mfx"));
 		Assert.True(music.isPlaying);
 	}
@@ -32,9 +27,9 @@ public class MainMenuTests
 	{
 		Play.Run();
 		Assert.DoesNotContain("sound:", Play.Then("click Sound", "click \"More Games\""));
-		Assert.Equal("sound off", Sprite("Sound"));
+		Assert.Equal("sound off", Play.Sprite("Sound"));
 		Assert.Contains("sound: Button", Play.Then("click Sound"));
-		Assert.Equal("sound on", Sprite("Sound"));
+		Assert.Equal("sound on", Play.Sprite("Sound"));
 	}
 
 	[Fact]

@@ -48,4 +48,9 @@ static class Play
 	{
 		return GameObject.Find(name);
 	}
+
+	public static string Sprite(string name)
+	{
+		return Find(name).GetComponent<UnityEngine.UI.Image>().sprite.name;
+	}
 }
