@@ -342,8 +342,9 @@ public static class Scenes
 		oil.color = Clear();
 		oil.transform.localScale = Vector3.zero;
 		s.panPattyPrefab = Target("Patty In Pan", s.pan.gameObject, false);
-		s.panPattyPrefab.AddComponent<Item>().itemsToInteractWith.Add("Fried Patties Plate");
-		s.panPattyPrefab.GetComponent<Item>().canDrag = false;
+		Item panPatty = s.panPattyPrefab.AddComponent<Item>();
+		panPatty.canDrag = false;
+		panPatty.itemsToInteractWith.Add("Fried Patties Plate");
 		foreach (string side in new[] { "Front", "Back" })
 		{
 			Img("Uncooked", Img(side, s.panPattyPrefab).gameObject).color = Clear();
@@ -391,9 +392,7 @@ public static class Scenes
 		((RectTransform)s.patty.transform).sizeDelta = new Vector2(200, 60);
 		s.buttonsBlocker = Obj("Buttons Blocker", canvas, false);
 
-		Transform grid = Obj("Sub Items Grid", canvas).transform;
-		GameObject element = Img("Grid Element", canvas, null, false).gameObject;
-		element.AddComponent<Button>();
+		Transform grid = Grid(canvas, out GameObject element);
 		s.bunsItem = Decoration("Buns", 0, 3, true, bunBottom.gameObject, grid, element, canvas);
 		s.bunsItem.showOnStart = true;
 		Decoration("Cheese", 2, 3, false, cheese.gameObject, grid, element, canvas).additionalEvent.AddListener(() => s.SetPosition(20));
@@ -403,6 +402,14 @@ public static class Scenes
 		s.settingsButton = Settings(canvas);
 		s.pattySound = new AudioClip("Patty");
 		s.undoSound = new AudioClip("Undo");
+	}
+
+	// The grid that shows a part's sub-items, and the hidden button each sub-item is copied from.
+	static Transform Grid(GameObject canvas, out GameObject element)
+	{
+		element = Img("Grid Element", canvas, null, false).gameObject;
+		element.AddComponent<Button>();
+		return Obj("Sub Items Grid", canvas).transform;
 	}
 
 	// A part's button; its sub-items' images load from GameImages/SCENE/FOLDER.
@@ -502,9 +509,7 @@ public static class Scenes
 		s.boxBack = Img("Box Back", s.fries, "1 back");
 		Img("Strips", s.fries);
 		Image boxFront = Img("Box Front", s.fries, "1");
-		Transform grid = Obj("Sub Items Grid", canvas).transform;
-		GameObject element = Img("Grid Element", canvas, null, false).gameObject;
-		element.AddComponent<Button>();
+		Transform grid = Grid(canvas, out GameObject element);
 		s.boxItem = Decoration("Box", 0, 3, true, boxFront.gameObject, grid, element, canvas, "FriesDecorationScene", "FriesBox");
 		s.boxItem.showOnStart = true;
 		s.settingsButton = Settings(canvas);
