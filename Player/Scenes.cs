@@ -181,12 +181,12 @@ public static class Scenes
 	static void Selection()
 	{
 		SelectionScene s = Scene<SelectionScene>(out GameObject canvas);
-		Btn("Burger", canvas, s.BurgerClicked);
-		Btn("Fries", canvas, s.FriesClicked);
-		Btn("Drink", canvas, s.DrinkClicked);
 		s.burgerSlot = Obj("Burger Slot", canvas).transform;
 		s.friesSlot = Obj("Fries Slot", canvas).transform;
 		s.drinkSlot = Obj("Drink Slot", canvas).transform;
+		Btn("Burger", canvas, s.BurgerClicked);
+		Btn("Fries", canvas, s.FriesClicked);
+		Btn("Drink", canvas, s.DrinkClicked);
 
 		SettingsButton settings = Obj("Settings Button", canvas).AddComponent<SettingsButton>();
 		settings.dialogs = Dialogs(canvas);

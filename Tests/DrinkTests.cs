@@ -25,6 +25,7 @@ public class DrinkTests
 		Assert.Equal("2", Play.Sprite("Straw"));
 		Assert.Contains("scene: SelectionScene", Play.Then("click Next", "wait 0.1"));
 		Assert.NotNull(Play.Find("Drink Slot/Final Drink"));
+		Assert.Contains("scene: DrinkScene", Play.Then("click Drink", "wait 0.1"));
 	}
 
 	[Fact]
