@@ -393,7 +393,7 @@ public static class Scenes
 		s.buttonsBlocker = Obj("Buttons Blocker", canvas, false);
 
 		Transform grid = Grid(canvas, out GameObject element);
-		s.bunsItem = Decoration("Buns", 0, 3, true, bunBottom.gameObject, grid, element, canvas);
+		s.bunsItem = Decoration("Buns", 1, 3, true, bunBottom.gameObject, grid, element, canvas);
 		s.bunsItem.showOnStart = true;
 		Decoration("Cheese", 2, 3, false, cheese.gameObject, grid, element, canvas).additionalEvent.AddListener(() => s.SetPosition(20));
 		Btn("Add Patty", canvas, s.AddPattyClicked);
@@ -435,6 +435,7 @@ public static class Scenes
 	{
 		FriesCuttingScene s = Scene<FriesCuttingScene>(out GameObject canvas);
 		s.choppingBoard = Target("Chopping Board", canvas);
+		s.choppingBoard.transform.localPosition = new Vector3(0, -150, 0);
 		for (int i = 1; i <= 3; i++)
 		{
 			s.potatoes.Add(Drag("Potato " + i, canvas, true, "Chopping Board"));

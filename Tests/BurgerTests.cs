@@ -92,6 +92,9 @@ public class BurgerTests
 	{
 		Play.At("BurgerDecorationScene", "click 2");
 		Assert.DoesNotContain("Sub Item", Play.Then("click 2"));
+		Play.Then("click Cheese", "click Buns", "click 3");
+		Assert.Equal("3 Top", Play.Sprite("Bun Top"));
+		Assert.DoesNotContain("sound: Item\n", Play.Then("click Buns"));
 		Play.Then("click Cheese", "click 2", "click 2");
 		Assert.Equal(2, Play.Find("Burger").transform.Cast<Transform>().Count(t => t.name == "Cheese(Clone)"));
 

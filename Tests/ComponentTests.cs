@@ -68,6 +68,18 @@ public class ComponentTests
 	}
 
 	[Fact]
+	public void ItemWigglesUntilItsAnimationIsTurnedOff()
+	{
+		Play.Run();
+		Item item = Make<Item>("Wiggler", i => { i.gameObject.AddComponent<Image>(); i.canAnimate = true; });
+		Play.Then("wait 2.05");
+		Assert.NotEqual(Vector2.one, (Vector2)item.transform.localScale);
+		item.DoAnimate(false);
+		Play.Then("wait 2.5");
+		Assert.Equal(Vector2.one, (Vector2)item.transform.localScale);
+	}
+
+	[Fact]
 	public void Item1FollowsThePointerAndReturnsOnRelease()
 	{
 		Play.Run();

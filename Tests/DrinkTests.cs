@@ -40,6 +40,18 @@ public class DrinkTests
 	}
 
 	[Fact]
+	public void PouringAgainAfterAFinishedDrinkPutsTheStrawsAway()
+	{
+		Play.At("DrinkScene", "wait 0.1");
+		float hidden = Play.Find("Straws Bar").transform.position.y;
+		Play.Then("wait 1", "down Cola", "wait 4", "up", "wait 2.5");
+		Assert.NotEqual(hidden, Play.Find("Straws Bar").transform.position.y);
+		Assert.DoesNotContain("sound: Bar Coming", Play.Then("swipe Scroll 1", "down Orange", "wait 0.5", "up", "wait 1"));
+		Assert.Equal(hidden, Play.Find("Straws Bar").transform.position.y);
+		Assert.Null(Play.Find("Straws"));
+	}
+
+	[Fact]
 	public void TheFirstStrawAloneShowsTheNextButton()
 	{
 		Play.At("DrinkScene", "wait 1.1", "down Cola", "wait 4", "up", "wait 2.5", "click \"Straw 1\"");

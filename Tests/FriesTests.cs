@@ -30,6 +30,8 @@ public class FriesTests
 	public void KnifeCutsEachLineOnceSlicesFirstThenStrips()
 	{
 		Play.At("FriesCuttingScene", Slices.Take(7).ToArray());
+		GameObject template = Play.Find("SceneManager").GetComponent<FriesCuttingScene>().potatoOnBoardPrefab;
+		Assert.Equal(template.transform.position, Play.Find("Potato On Board(Clone)").transform.position);
 		Assert.Null(Play.Find("Line 1"));
 		Assert.True(Play.Find("Sliced Potato/Slice 1").activeSelf);
 		Play.Then(Slices.Skip(7).ToArray());

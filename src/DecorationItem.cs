@@ -33,6 +33,8 @@ public class DecorationItem : MonoBehaviour {
 
 	/* Sub items grid position */
 	private Vector2 subItemsGridPos;
+	/* First sub-item this item put in the grid */
+	private GameObject firstSubItem;
 
 	void Start (){
 		sfx = GameObject.Find ("Sfx").GetComponent<Sfx> ();
@@ -100,9 +102,9 @@ public class DecorationItem : MonoBehaviour {
 	/*  Show sub items grid of the selected item, and get ready to select another item  */
 	private void ShowSubItems () {
 
-		// Grid children are named by number, so a first child named with this itemCode means the
-		// grid already holds this item.
-		if (subItemsGrid.childCount > 0 && subItemsGrid.GetChild (0).name.Equals (itemCode.ToString())) {
+		// Grid children are named by sub-item number for every item, so the grid already holds this
+		// item only when its first child is the first sub-item made here.
+		if (subItemsGrid.childCount > 0 && subItemsGrid.GetChild (0).gameObject == firstSubItem) {
 			return;
 		}
 
@@ -124,6 +126,9 @@ public class DecorationItem : MonoBehaviour {
 			item.transform.SetParent (subItemsGrid, false);
 			item.SetActive (true);
 			item.name = i.ToString();
+			if (i == 1) {
+				firstSubItem = item;
+			}
 
 			Sprite itemSprite = Resources.Load<Sprite>(resourcesPath + folderName + "/Thumbs/" + i);
 			item.GetComponent<Image>().sprite = itemSprite;

@@ -103,8 +103,9 @@ public class DrinkScene : MonoBehaviour {
 			glass.transform.SetSiblingIndex (3);
 
 			straws.SetActive (false);
-			isStrawsBarVisible = false;
-			StrawsClicked ();
+			if (isStrawsBarVisible) {
+				StrawsClicked ();
+			}
 			strawImage.sprite = Resources.Load<Sprite> ("GameImages/DrinkScene/Straws/" + 0);
 		}
 		//Play sound

@@ -118,7 +118,7 @@ public class FriesCuttingScene : MonoBehaviour
     {
         // The copy is placed under the prefab's own parent with local values kept, so it lands
         // where the hidden template sits.
-        potatoOnBoard = Instantiate(potatoOnBoardPrefab, potatoOnBoardPrefab.transform.position, Quaternion.identity);
+        potatoOnBoard = Instantiate(potatoOnBoardPrefab, potatoOnBoardPrefab.transform.localPosition, Quaternion.identity);
         potatoOnBoard.transform.SetParent(potatoOnBoardPrefab.transform.parent, false);
         potatoOnBoard.SetActive(true);
 

@@ -65,8 +65,8 @@ public class Item : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUp
 		origionalSprite = GetComponent<Image>().sprite;
 		if(canAnimate) 
 		{
-			// Animate reschedules itself with Invoke, so this one call starts an endless attention
-			// loop.
+			// Animate reschedules itself with Invoke, so this one call starts an attention loop that
+			// runs until DoAnimate(false).
 			Animate();
 		}
 	}
@@ -189,6 +189,8 @@ public class Item : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUp
 	public void DoAnimate(bool flag)
 	{
 		canAnimate = flag;
+		// Ends the running loop first, so turning it off stops it and turning it on starts only one.
+		CancelInvoke("Animate");
 		if(canAnimate) 
 		{
 			Animate();
@@ -205,7 +207,7 @@ public class Item : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUp
 		transform.SetParent(startParent);
 		transform.SetSiblingIndex(siblingIndex);
 		GetComponent<RectTransform>().anchoredPosition = startPosition;
-		transform.eulerAngles = startRotation;
+		transform.localEulerAngles = startRotation;
 
 		if(shadow)
 		{

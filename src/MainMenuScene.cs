@@ -84,7 +84,6 @@ public class MainMenuScene : MonoBehaviour
 		{
 			adsManager.ShowInterstitialAd();
 			Invoke("ShowRateDialog", 0.12f);
-			adsManager.ShowInterstitialAd();
 		}
 		PlayerPrefs.SetInt("isFromGamePlay", 0);
 

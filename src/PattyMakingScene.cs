@@ -81,7 +81,7 @@ public class PattyMakingScene : MonoBehaviour
 			mince.localPosition = meatBallPos;
 			sfx.PlaySoundEffect(meatballSound);
 		} 
-		else if(interactWith.name.Equals("Chopping Board") && !meatBall.activeSelf)
+		else if(interactWith.name.Equals("Chopping Board") && !meatBall.activeSelf && meatBallSpoon.activeSelf)
 		{
 			spoon.EnableDrag(false);
 			spoon.Reset();

@@ -69,7 +69,7 @@ public class ScreenShotScript : MonoBehaviour
 		}
 		// Names resolve only to the second, so two captures within one second overwrite the same
 		// file.
-		string fileName = "/mnt/sdcard/BurgerMaker/BurgerMaker" + DateTime.Now.ToString("MMddyyyyHHmmss") + ".png";
+		string fileName = "/mnt/sdcard/BurgerMaker/BurgerMaker" + DateTime.Now.ToString("MMddyyyyHHmmss") + ".jpg";
 		byte[] bytes = _screenShot.EncodeToJPG(100);
 		System.IO.File.WriteAllBytes(fileName, bytes);
 		Application.OpenURL(fileName);
