@@ -87,7 +87,7 @@ public class BurgerDecorationScene : MonoBehaviour {
 
 		sfx.PlaySoundEffect (pattySound);
 
-		GameObject newPatty = Instantiate(patty) as GameObject;
+		GameObject newPatty = Instantiate(patty);
 
 		newPatty.transform.SetParent(burger, false);
 		newPatty.transform.position = patty.transform.position;

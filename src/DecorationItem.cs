@@ -84,7 +84,7 @@ public class DecorationItem : MonoBehaviour {
 				sfx.PlaySoundEffect (subItemSound);
 				// The hidden respectiveItem is the template; copies keep its world position and
 				// only change their sprite.
-				GameObject newItem = Instantiate (respectiveItem) as GameObject;
+				GameObject newItem = Instantiate (respectiveItem);
 				newItem.transform.SetParent (itemsGrid, false);
 				newItem.transform.position = respectiveItem.transform.position;
 				newItem.SetActive (true);
@@ -122,7 +122,7 @@ public class DecorationItem : MonoBehaviour {
 
 		for (int i = 1; i <= subItemsCount; i++) {
 
-			GameObject item = Instantiate (gridElement) as GameObject;
+			GameObject item = Instantiate (gridElement);
 			item.transform.SetParent (subItemsGrid, false);
 			item.SetActive (true);
 			item.name = i.ToString();

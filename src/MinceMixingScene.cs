@@ -102,7 +102,7 @@ public class MinceMixingScene : MonoBehaviour
 				
 				float rotation = 123;
 				float time = 0.45f;
-				ParticleSystem particles = selectedItem.transform.Find("Particles").GetComponent<ParticleSystem>() as ParticleSystem;
+				ParticleSystem particles = selectedItem.transform.Find("Particles").GetComponent<ParticleSystem>();
 				GameObject inBowlIng = inBowlIgredients[0];
 				// Removed now rather than in the callback, so the next ingredient already sees the
 				// correct front entry.
@@ -139,7 +139,7 @@ public class MinceMixingScene : MonoBehaviour
 			{
 				float rotation = 123;
 				float time = 0.45f;
-				ParticleSystem particles = selectedItem.transform.Find("Particles").GetComponent<ParticleSystem>() as ParticleSystem;
+				ParticleSystem particles = selectedItem.transform.Find("Particles").GetComponent<ParticleSystem>();
 				// Not removed from the list, so the sauce must be the last entry that uses
 				// inBowlIgredients.
 				GameObject inBowlIng = inBowlIgredients[0];

@@ -165,7 +165,7 @@ public class PattyFryScene : MonoBehaviour
 		sfx.PlaySoundEffectFade(frySound, 0,1,1,true);
 		// Cloned from an inactive template for each patty, keeping the template's parent and name;
 		// the "Patty In Pan" check depends on that name.
-		panPatty = Instantiate(panPattyPrefab, panPattyPrefab.transform.position, panPattyPrefab.transform.rotation) as GameObject;
+		panPatty = Instantiate(panPattyPrefab, panPattyPrefab.transform.position, panPattyPrefab.transform.rotation);
 		panPatty.transform.SetParent(panPattyPrefab.transform.parent, false);
 		panPatty.name = panPattyPrefab.name;
 		panPatty.transform.localPosition = panPattyPrefab.transform.localPosition;

@@ -31,8 +31,8 @@ public class ScreenShotScript : MonoBehaviour
 	{
 		sfx.PlaySoundEffect(cameraSound);
 		gameObject.SetActive(true);
-		StartCoroutine(TakeScreenshot((int)Screen.width, (int)Screen.height, "Burger Maker.png"));
-		StartCoroutine(SaveToGallery((int)Screen.width, (int)Screen.height));
+		StartCoroutine(TakeScreenshot(Screen.width, Screen.height, "Burger Maker.png"));
+		StartCoroutine(SaveToGallery(Screen.width, Screen.height));
 	}
 
 	public void CrossClicked()
