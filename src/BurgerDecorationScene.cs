@@ -109,7 +109,6 @@ public class BurgerDecorationScene : MonoBehaviour {
 		int lastItemIndexToRemove = 1;
 		if (burgerChildCount > 8) {
 			lastItemIndexToRemove = burgerChildCount - 2;
-			Transform burgerChild = burger.GetChild (lastItemIndexToRemove); 
 		}
 
 		Destroy (burger.GetChild (burger.childCount - 2).gameObject);

@@ -50,7 +50,6 @@ public class FriesCuttingScene : MonoBehaviour
     {
         sfx = GameObject.Find("Sfx").GetComponent<Sfx>();
 
-        Item potato = potatoes[0];
         // The help hand starts just below and left of the third potato and moves straight down to
         // the board's height, keeping its own x.
         Vector3 startPos = potatoes[2].transform.position - new Vector3(0.5f, 0.5f, 0);

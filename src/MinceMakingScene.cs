@@ -124,8 +124,7 @@ public class MinceMakingScene : MonoBehaviour
 			meatInJug = selectedMachine.Find("Meat");
 			Transform lidOnJug = selectedMachine.transform.Find("Lid on Jug");
 
-			Vector3 tempEnd = lidOnJug.position - new Vector3(0.5f, 0.5f, 0);
-			help.transform.position = tempEnd;
+			help.transform.position = lidOnJug.position - new Vector3(0.5f, 0.5f, 0);
 
 			help.ShowBlinkHelp(1f);
 

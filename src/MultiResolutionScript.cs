@@ -48,14 +48,12 @@ public class MultiResolutionScript : MonoBehaviour
 		}
 		else if(multiResMaxRatio)
 		{
-			float maxVal = 0;
-			maxVal = multiResAspectToAspectX > multiResAspectToAspectY ? multiResAspectToAspectX : multiResAspectToAspectY;
+			float maxVal = multiResAspectToAspectX > multiResAspectToAspectY ? multiResAspectToAspectX : multiResAspectToAspectY;
 			transform.localScale = new Vector2(maxVal,maxVal);
 		}
 		else if(multiResMinRatio)
 		{
-			float minVal = 0;
-			minVal = multiResAspectToAspectX < multiResAspectToAspectY ? multiResAspectToAspectX : multiResAspectToAspectY;
+			float minVal = multiResAspectToAspectX < multiResAspectToAspectY ? multiResAspectToAspectX : multiResAspectToAspectY;
 			transform.localScale = new Vector2(minVal,minVal);
 		}
 		else if(multiResAvgRatio)

@@ -81,13 +81,10 @@ public class ScreenShotScript : MonoBehaviour
 	{
 		string filePath = Application.persistentDataPath + name;
 		byte[] bytes = System.IO.File.ReadAllBytes(filePath);
-		Texture2D Tex2D;
-		Sprite sprite;
 		// LoadImage resizes the texture, so the sprite rect uses the loaded size, not these
 		// arguments.
-		Tex2D = new Texture2D(width, height);
-		Tex2D.LoadImage(bytes);
-		sprite = Sprite.Create(Tex2D, new Rect(0, 0, Tex2D.width, Tex2D.height), new Vector2(0.5f, 0.5f));
-		return sprite;
+		Texture2D texture = new Texture2D(width, height);
+		texture.LoadImage(bytes);
+		return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 	}
 }
