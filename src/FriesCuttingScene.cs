@@ -125,7 +125,7 @@ public class FriesCuttingScene : MonoBehaviour
         dottedLinesOfPotato = potatoOnBoard.transform.Find("Dotted Lines");
 
         iTween.ScaleTo(potatoOnBoard, iTween.Hash(
-            "scale", new Vector3(1, 1, 1),
+            "scale", Vector3.one,
             "time", 0.25f,
             "easetype", iTween.EaseType.easeOutBack,
             "islocal", true));
