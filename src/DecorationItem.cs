@@ -136,9 +136,9 @@ public class DecorationItem : MonoBehaviour {
 
 			// Copies the loop counter so each button calls ApplyItem with its own number, not the
 			// final value of i.
-			int localVar = i;
+			int subItemNum = i;
 			item.GetComponent<Button>().onClick.AddListener (() => {
-				ApplyItem(localVar);
+				ApplyItem(subItemNum);
 				});
 		}
 	}

@@ -57,22 +57,22 @@ public class MainMenuScene : MonoBehaviour
 		}
 
 		GameObject tempAdsManager = null;
-		// flag is false only when the ads manager was created just now, and only then are ads
-		// requested.
-		bool flag = true;
+		// adsManagerFound is false only when the ads manager was created just now, and only then
+		// are ads requested.
+		bool adsManagerFound = true;
 		if(!GameObject.Find("AdsManager"))
 		{
 			tempAdsManager = (GameObject)Instantiate(Resources.Load("Prefabs/AdsManager", typeof(GameObject)));
 			DontDestroyOnLoad(tempAdsManager);
 			tempAdsManager.name = "AdsManager";
-			flag = false;
+			adsManagerFound = false;
 		}
 		else
 		{
 			tempAdsManager = GameObject.Find("AdsManager");
 		}
 		adsManager = tempAdsManager.GetComponent<AdsManager>();
-		if(!flag)
+		if(!adsManagerFound)
 		{
 			// Delayed 0.1 s, presumably to let the new manager initialise first.
 			Invoke("LoadAds", 0.1f);

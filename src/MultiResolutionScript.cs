@@ -75,18 +75,18 @@ public class MultiResolutionScript : MonoBehaviour
 		float camX = HUDCamera.transform.position.x;
 		// Offsets are measured from the HUD camera, and the position is moved by the difference
 		// between the scaled and original offset.
-		float targetXOffset = x - camX;
-		float targetYOffset =  targetXOffset * (designAspectX / designAspectY);
-		return  x + (targetYOffset - targetXOffset);
+		float xOffset = x - camX;
+		float targetXOffset =  xOffset * (designAspectX / designAspectY);
+		return  x + (targetXOffset - xOffset);
 	}
 
 	public float getYVal(float y)
 	{
 		float camY = HUDCamera.transform.position.y;
-		float targetYOffset = y - camY;
+		float yOffset = y - camY;
 		// With the flags off, the design values stay at their inspector settings; if both are zero
 		// this divides zero by zero.
-		float targetXOffset = targetYOffset * (designAspectY / designAspectX);
-		return  y + (targetXOffset - targetYOffset);
+		float targetYOffset = yOffset * (designAspectY / designAspectX);
+		return  y + (targetYOffset - yOffset);
 	}
 }
