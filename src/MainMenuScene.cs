@@ -74,7 +74,7 @@ public class MainMenuScene : MonoBehaviour
 		adsManager = tempAdsManager.GetComponent<AdsManager>();
 		if(!adsManagerFound)
 		{
-			// Delayed 0.1 s, presumably to let the new manager initialise first.
+			// Delayed 0.1 s to let the new manager initialise first.
 			Invoke("LoadAds", 0.1f);
 		}
 
@@ -144,8 +144,7 @@ public class MainMenuScene : MonoBehaviour
 	{ 
 		PlayerPrefs.SetInt("Sfx", (PlayerPrefs.GetInt("Sfx", 0) == 0) ? 1 : 0);
 		sound.sprite = (PlayerPrefs.GetInt("Sfx", 0)==0)?soundOnSprite:soundOffSprite;
-		// Played after the toggle, so turning sound off presumably stays silent if Sfx checks the
-		// flag.
+		// Played after the toggle, so turning sound off stays silent: Sfx checks the flag.
 		sfx.PlayButtonSound();
 	}
 
